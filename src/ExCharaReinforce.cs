@@ -1,0 +1,16 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class ExCharaReinforce
+{
+    public int stone { get; set; }
+    public int x_attack { get; set; }
+
+    public ExCharaReinforce(int Valie, int X_Attack)
+    {
+        this.stone = Valie;
+        this.x_attack = X_Attack;
+    }
+
+}
