@@ -82,7 +82,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 	private void Start()
 	{
 		//一番最初の起動かチェック
-		if (SingletonMonoBehaviour<StateFileManager>.Instance.LoadAppVersion() == null)
+		if (SingletonMonoBehaviour<StateFileManager>.Instance.LoadAppVersion() != app_version)
 		{
 			SingletonMonoBehaviour<BaseSceneManager>.Instance.First();
 			//状態クリア
@@ -161,9 +161,9 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 			p_state.RaidPoint.Add(new BigInt(100000));
 		}
 		//レイドバトル中の処理専用処理
-		if (SingletonMonoBehaviour<BaseSceneManager>.Instance.GetState() == BaseSceneManager.STATE.BATTLE)
+		if (SingletonMonoBehaviour<BaseSceneManager>.Instance.GetState() == BaseSceneManager.STATE.RAID_BATTLE)
 		{
-			// The battle state uses the same timer at a 10-second period and skips money growth
+			// The raid battle uses the same timer at a 10-second period and skips money growth
 			// entirely.
 			timer += Time.deltaTime;
 			if (timer < 10.0f)

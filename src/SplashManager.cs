@@ -8,7 +8,7 @@ public class SplashManager : SingletonMonoBehaviour<SplashManager>
 	void Awake ()
 	{	
 		DontDestroyOnLoad (gameObject);
-		SceneManager.LoadScene ("Start", LoadSceneMode.Additive);
+		UnityEngine.SceneManagement.SceneManager.LoadScene ("Start", LoadSceneMode.Additive);
 	}
 
 	public IEnumerator FadeOut ()
