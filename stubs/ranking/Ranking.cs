@@ -1,10 +1,6 @@
 // Stand-in for the game's ranking server (a game's server, not rebuilt), in memory.
 public static class RankingServer
 {
-	static readonly object gate = new object();
-	static readonly Dictionary<(string app, DateTime week, string user), long> counts = new();
-	static readonly Dictionary<(string app, string user), long> last_t = new();
-
 	// Monday 00:00 (local time) of the week holding the time
 	static DateTime Week(DateTime local){
 		DateTime d = local.Date;
@@ -15,17 +11,22 @@ public static class RankingServer
 		return DateTimeOffset.FromUnixTimeSeconds(t).LocalDateTime;
 	}
 
-	// 1 + users with a higher count in the week; 0 when the user has no entry
-	static int Rank(string app, DateTime week, string user){
-		if(!counts.TryGetValue((app, week, user), out long c)) return 0;
-		return 1 + counts.Count(e => e.Key.app == app && e.Key.week == week && e.Value > c);
-	}
-
+	// Each server keeps its own counts.
 	public static WebApplication Create(int port){
+		object gate = new object();
+		var counts = new Dictionary<(string app, DateTime week, string user), long>();
+		var last_t = new Dictionary<(string app, string user), long>();
+
+		// 1 + users with a higher count in the week; 0 when the user has no entry
+		int Rank(string app, DateTime week, string user){
+			if(!counts.TryGetValue((app, week, user), out long c)) return 0;
+			return 1 + counts.Count(e => e.Key.app == app && e.Key.week == week && e.Value > c);
+		}
+
 		var builder = WebApplication.CreateBuilder();
 		builder.Logging.SetMinimumLevel(LogLevel.Warning);
+		builder.WebHost.UseUrls("http://127.0.0.1:" + port);
 		var app = builder.Build();
-		app.Urls.Add("http://127.0.0.1:" + port);
 
 		app.MapPost("/cgi-bin/sp_btl/add.cgi", async (HttpRequest req) => {
 			var f = await req.ReadFormAsync();
