@@ -24,19 +24,16 @@ namespace UnityEngine
 		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
-		public override string ToString() => $"({x:F1}, {y:F1})";
 	}
 
 	public struct Vector3
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z = 0) { this.x = x; this.y = y; this.z = z; }
-		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-		public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
 	}
 
 	public struct Color
@@ -52,10 +49,8 @@ namespace UnityEngine
 		public static float Sin(float f) => (float)Math.Sin(f);
 		public static float Pow(float f, float p) => (float)Math.Pow(f, p);
 		public static int Min(int a, int b) => Math.Min(a, b);
-		public static float Min(float a, float b) => Math.Min(a, b);
 		public static int Max(int a, int b) => Math.Max(a, b);
 		public static float Max(float a, float b) => Math.Max(a, b);
-		public static float Clamp01(float f) => Math.Clamp(f, 0f, 1f);
 		public static int FloorToInt(float f) => (int)Math.Floor(f);
 	}
 
@@ -118,7 +113,6 @@ namespace UnityEngine
 		public static bool HasKey(string key) => Data.ContainsKey(key);
 		public static string GetString(string key, string defaultValue = "") => Data.TryGetValue(key, out string v) ? v : defaultValue;
 		public static void SetString(string key, string value) => Data[key] = value;
-		public static void DeleteAll() => Data.Clear();
 		public static void Save() => File.WriteAllText(path, JsonSerializer.Serialize(Data));
 	}
 
@@ -140,7 +134,6 @@ namespace UnityEngine
 		/// <summary>The clip of the last PlayOneShot.</summary>
 		public AudioClip lastShot { get; private set; }
 		public void Play() => isPlaying = clip != null;
-		public void Stop() => isPlaying = false;
 		public void PlayOneShot(AudioClip clip) => lastShot = clip;
 		public void PlayOneShot(AudioClip clip, float volumeScale) => lastShot = clip;
 	}
