@@ -145,7 +145,7 @@ public class RaidTests
 		}
 
 		public void Post(string user, int count, DateTime time) => new HttpClient(new HttpClientHandler { UseProxy = false }).PostAsync(url + "/cgi-bin/sp_btl/add.cgi", new FormUrlEncodedContent(
-			new Dictionary<string, string> { ["u"] = user, ["a"] = "regend_kingdom", ["c"] = count.ToString(), ["t"] = new DateTimeOffset(time).ToUnixTimeSeconds().ToString() })).Wait();
+			new Dictionary<string, string> { ["u"] = user, ["c"] = count.ToString(), ["t"] = new DateTimeOffset(time).ToUnixTimeSeconds().ToString() })).Wait();
 
 		public void Dispose()
 		{

@@ -14,13 +14,13 @@ public static class RankingServer
 	// Each server keeps its own counts.
 	public static WebApplication Create(int port){
 		object gate = new object();
-		var counts = new Dictionary<(string app, DateTime week, string user), long>();
-		var last_t = new Dictionary<(string app, string user), long>();
+		var counts = new Dictionary<(DateTime week, string user), long>();
+		var last_t = new Dictionary<string, long>();
 
 		// 1 + users with a higher count in the week; 0 when the user has no entry
-		int Rank(string app, DateTime week, string user){
-			if(!counts.TryGetValue((app, week, user), out long c)) return 0;
-			return 1 + counts.Count(e => e.Key.app == app && e.Key.week == week && e.Value > c);
+		int Rank(DateTime week, string user){
+			if(!counts.TryGetValue((week, user), out long c)) return 0;
+			return 1 + counts.Count(e => e.Key.week == week && e.Value > c);
 		}
 
 		var builder = WebApplication.CreateBuilder();
@@ -30,27 +30,27 @@ public static class RankingServer
 
 		app.MapPost("/cgi-bin/sp_btl/add.cgi", async (HttpRequest req) => {
 			var f = await req.ReadFormAsync();
-			string u = f["u"], a = f["a"];
+			string u = f["u"];
 			long c = long.Parse(f["c"]), t = long.Parse(f["t"]);
 			lock(gate){
-				counts[(a, Week(Local(t)), u)] = c;
-				last_t[(a, u)] = t;
+				counts[(Week(Local(t)), u)] = c;
+				last_t[u] = t;
 			}
 			return "ok";
 		});
 
-		app.MapGet("/{app}/{user}.json", (string app, string user) => {
+		app.MapGet("/{app}/{user}.json", (string user) => {
 			long now = DateTimeOffset.Now.ToUnixTimeSeconds();
 			DateTime week = Week(DateTime.Now);
 			lock(gate){
-				bool bad = !last_t.TryGetValue((app, user), out long t) || Math.Abs(now - t) > 600;
-				var top = counts.Where(e => e.Key.app == app && e.Key.week == week)
+				bool bad = !last_t.TryGetValue(user, out long t) || Math.Abs(now - t) > 600;
+				var top = counts.Where(e => e.Key.week == week)
 					.Select(e => e.Value).OrderByDescending(v => v).Take(3)
 					.Select(v => new { count = v }).ToList();
 				return Results.Json(new {
 					status = bad ? "1" : "0",
-					now_rank = Rank(app, week, user),
-					old_rank = Rank(app, week.AddDays(-7), user),
+					now_rank = Rank(week, user),
+					old_rank = Rank(week.AddDays(-7), user),
 					top_ranking = top
 				});
 			}
