@@ -21,8 +21,9 @@ public abstract class BaseSceneManager : SingletonMonoBehaviour<BaseSceneManager
     protected int bannerFootId;
     protected int bannerIconId;
 
-    void Awake()
+    protected override void Awake()
     {
+        base.Awake();
         DontDestroyOnLoad(gameObject);
         // バナー広告の登録と表示
         IMobileSdkAdsUnityPlugin.registerAndroid(Constants.BANNER_ANDROID_FOOT_PUBLISHER_ID, Constants.BANNER_ANDROID_FOOT_MEDIA_ID, Constants.BANNER_ANDROID_FOOT_SPOT_ID);

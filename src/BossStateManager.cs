@@ -10,8 +10,9 @@ public class BossStateManager : SingletonMonoBehaviour<BossStateManager>
     public RaidBossStateClass raid_boss_state;
     public RaidItemState raid_item;
 
-    private void Awake()
+    protected override void Awake()
     {
+        base.Awake();
         DontDestroyOnLoad(this.gameObject);
     }
 

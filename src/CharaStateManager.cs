@@ -9,8 +9,9 @@ public class CharaStateManager : SingletonMonoBehaviour<CharaStateManager>
     public CharaState[] chara { get; set; }     //キャラのステート
     public ExCharaState[] ex_chara { get; set; }    //レアキャラのステート
 
-    private void Awake()
+    protected override void Awake()
     {
+        base.Awake();
         DontDestroyOnLoad(this.gameObject);
 
         // The loops below hard-code 20 and 7, so these constants must stay at those values.

@@ -131,7 +131,9 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 		TitleManager tm = null;
 		while (!tm)
 		{
-			tm = GameObject.Find("TitleManager").GetComponent<TitleManager>();
+			GameObject go = GameObject.Find("TitleManager");
+			if (go) tm = go.GetComponent<TitleManager>();
+			if (!tm) yield return null;
 		}
 		tm.ReturnApp();
 	}

@@ -5,8 +5,9 @@ public class ProductStateManager : SingletonMonoBehaviour<ProductStateManager>
 {
     public ProductState[] product { get; set; }     //商品のステート
 
-    private void Awake()
+    protected override void Awake()
     {
+        base.Awake();
         DontDestroyOnLoad(this.gameObject);
     }
 

@@ -413,7 +413,7 @@ public class RaidManager : MonoBehaviour {
 			int num = 5+i*3;
 			if(lists[num] > 0){
 				BombItem[] b = CsvManager.ReadRaidItemBomb(num-2);
-				BigInt tmp = attack;
+				BigInt tmp = new BigInt(attack);
 				tmp.Mul( b[lists[num]-1].damage * ( index != (num+1)%2 ? 0.1f : 1.0f ) );
 				sum.Add( tmp );
 			}

@@ -8,7 +8,7 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour where T : SingletonMonoBe
 {
 	protected static T instance;
 
-	protected SingletonMonoBehaviour ()
+	protected virtual void Awake ()
 	{
 		CheckInstance ();
 	}

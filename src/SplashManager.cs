@@ -5,8 +5,9 @@ using UnityEngine.UI;
 
 public class SplashManager : SingletonMonoBehaviour<SplashManager>
 {	
-	void Awake ()
+	protected override void Awake ()
 	{	
+		base.Awake ();
 		DontDestroyOnLoad (gameObject);
 		UnityEngine.SceneManagement.SceneManager.LoadScene ("Start", LoadSceneMode.Additive);
 	}

@@ -5,7 +5,8 @@ using UnityEngine;
 
 public class StateFileManager : SingletonMonoBehaviour<StateFileManager>
 {	
-	void Awake(){
+	protected override void Awake(){
+		base.Awake ();
 		DontDestroyOnLoad (gameObject);
 	}
 

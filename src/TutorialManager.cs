@@ -164,15 +164,23 @@ public class TutorialManager : SingletonMonoBehaviour<TutorialManager>
                 SetBlack(true, new int[] { 11 });
 
                 // Each buy button on the shop boards moves the tutorial to T4 once the level-buy
-                // button is tapped; these listeners have no state check.
+                // button is tapped; the state checks make extra or later taps do nothing.
                 levelBuy.GetComponent<Button>().onClick.AddListener(() =>
                 {
+                    if (SingletonMonoBehaviour<GameManager>.Instance.tutorial_state.state != TutorialState.State.T3)
+                    {
+                        return;
+                    }
                     Destroy(disp_arrow);
                     ShopFarmBoardClass[] board = FindObjectsOfType<ShopFarmBoardClass>();
                     foreach (ShopFarmBoardClass b in board)
                     {
                         b.buy.onClick.AddListener(() =>
                         {
+                            if (SingletonMonoBehaviour<GameManager>.Instance.tutorial_state.state != TutorialState.State.T3)
+                            {
+                                return;
+                            }
                             SingletonMonoBehaviour<GameManager>.Instance.tutorial_state.state = TutorialState.State.T4;
                             OnTutorial(TutorialState.State.T4, 0.5f);
                         });
@@ -212,6 +220,10 @@ public class TutorialManager : SingletonMonoBehaviour<TutorialManager>
                 {
                     p.GetComponent<Button>().onClick.AddListener(() =>
                     {
+                        if (SingletonMonoBehaviour<GameManager>.Instance.tutorial_state.state != TutorialState.State.T5)
+                        {
+                            return;
+                        }
                         StartCoroutine(TouchStepT5());
                     });
                 }
@@ -361,8 +373,8 @@ public class TutorialManager : SingletonMonoBehaviour<TutorialManager>
 
     IEnumerator TouchStepT5()
     {
-        // The state moves to T6 at once, so taps on several presents all lead to the same next
-        // step.
+        // The state moves to T6 at once, so taps on other presents fail the T5 check while the
+        // 3.5 second wait runs.
         SingletonMonoBehaviour<GameManager>.Instance.tutorial_state.state = TutorialState.State.T6;
         yield return new WaitForSeconds(3.5f);
         OnTutorial(TutorialState.State.T6, 0.0f);

@@ -20,8 +20,10 @@ public class WelcomPopClass : MonoBehaviour {
     }
     public void Remove()
     {
-        // Only the first close button is destroyed, although every close button triggers Remove.
-        Destroy(close[0]);
+        foreach (Button c in close)
+        {
+            Destroy(c);
+        }
         StartCoroutine(popupFade.FadeOut());
     }
 

@@ -92,9 +92,11 @@ public class RaidTests
 	{
 		Raid();
 		CharaStateManager.Instance.chara[0].calculated = new BigInt(1, 6);
+		BossStateManager.Instance.raid_item.index[5] = 1;
 		Boot.Tap("Musou");
 		Assert.Equal(0, Boot.P.Stamina);
-		// 11,000,000 of damage kills levels 1 to 11 (10,240,000 HP); level 12 holds out.
+		// 11,000,000 of damage and the constant bomb's 200,000 or 2,000,000 kill levels 1 to 11
+		// (10,240,000 HP); level 12 (20,480,000) holds out.
 		Assert.Equal(12, BossStateManager.Instance.raid_boss_state.level);
 		Assert.Equal("2255", Boot.P.RaidPoint.GetStr());
 		Assert.Contains("11", Boot.Text("Konkai"));

@@ -58,6 +58,24 @@ public class ScreenTests
 	}
 
 	[Fact]
+	public void TimeAwayIsPaidOnTheTitleWhenItWasLeftAtOnce()
+	{
+		Boot.Start();
+		Engine.Tap("SkipTutorial");
+		Engine.Quit();
+		StateFileManager.Instance.SaveEndTime(DateTime.Now.AddHours(-2));
+		Engine.Reset();
+		Scenes.Register();
+		Engine.LoadScene("Splash");
+		Engine.Run(0.1f);
+		Boot.Tap("tab_farm");
+		Assert.Equal(STATE.FARM, Boot.State);
+		Boot.Go(STATE.TITLE);
+		Assert.True(Boot.Shown("WelcomePop"));
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
 	public void ReturnsBeforeTheFifthAskForNoReview()
 	{
 		Return(0);
@@ -278,10 +296,14 @@ public class ScreenTests
 		Engine.Run(0.5f);
 		Boot.Tap("Navi");
 		Boot.Tap("LevelBuy");
+		Boot.Tap("LevelBuy");
 		Boot.Tap("Buy1");
 		Assert.Equal(TutorialState.State.T4, Boot.Tutorial.state);
 		Engine.Run(0.5f);
 		Boot.Tap("Navi");
+		Boot.Tap("Buy1");
+		Engine.Run(0.5f);
+		Assert.False(Boot.Shown("Navi"));
 		Boot.Tap("tab_farm");
 		Assert.Equal(TutorialState.State.T5, Boot.Tutorial.state);
 		Engine.Run(0.5f);
@@ -290,6 +312,9 @@ public class ScreenTests
 		Assert.Equal(TutorialState.State.T6, Boot.Tutorial.state);
 		Engine.Run(3.5f);
 		Boot.Tap("Navi");
+		Boot.Tap("Present2");
+		Engine.Run(3.5f);
+		Assert.False(Boot.Shown("Navi"));
 		Boot.Tap("tab_battle");
 		Assert.Equal(TutorialState.State.T7, Boot.Tutorial.state);
 		Engine.Run(0.5f);
