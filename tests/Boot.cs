@@ -8,15 +8,15 @@ using Xunit;
 /// <summary>Starts the game as the host does, and reads the screen.</summary>
 static class Boot
 {
-	/// <summary>A new start of the program; fresh deletes the saved PlayerPrefs first.</summary>
-	public static void Start(bool fresh = true)
+	/// <summary>A new start of the program, run for seconds; fresh deletes the saved PlayerPrefs first.</summary>
+	public static void Start(bool fresh = true, float seconds = 1.5f)
 	{
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "game-tests.prefs");
 		Engine.Reset();
 		if (fresh) File.Delete(PlayerPrefs.path);
 		Scenes.Register();
 		Engine.LoadScene("Splash");
-		Engine.Run(1.5f);
+		Engine.Run(seconds);
 	}
 
 	/// <summary>A later launch with the tutorial over, on the title.</summary>

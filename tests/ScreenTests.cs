@@ -10,15 +10,15 @@ public class ScreenTests
 	static bool Banner(string field) => IMobileSdkAdsUnityPlugin.IsVisible((int)typeof(BaseSceneManager)
 		.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(SingletonMonoBehaviour<BaseSceneManager>.Instance));
 
-	/// <summary>A later launch after leaving the game two hours ago.</summary>
-	static void Return(int launch_count)
+	/// <summary>A later launch after leaving the game two hours ago, run for seconds.</summary>
+	static void Return(int launch_count, float seconds = 1.5f)
 	{
 		Boot.Start();
 		Engine.Tap("SkipTutorial");
 		Boot.P.LaunchCount = launch_count;
 		Engine.Quit();
 		StateFileManager.Instance.SaveEndTime(DateTime.Now.AddHours(-2));
-		Boot.Start(false);
+		Boot.Start(false, seconds);
 	}
 
 	[Fact]
@@ -60,14 +60,7 @@ public class ScreenTests
 	[Fact]
 	public void TimeAwayIsPaidOnTheTitleWhenItWasLeftAtOnce()
 	{
-		Boot.Start();
-		Engine.Tap("SkipTutorial");
-		Engine.Quit();
-		StateFileManager.Instance.SaveEndTime(DateTime.Now.AddHours(-2));
-		Engine.Reset();
-		Scenes.Register();
-		Engine.LoadScene("Splash");
-		Engine.Run(0.1f);
+		Return(0, 0.1f);
 		Boot.Tap("tab_farm");
 		Assert.Equal(STATE.FARM, Boot.State);
 		Boot.Go(STATE.TITLE);
