@@ -7,9 +7,9 @@ public class ExCharaReinforce
     public int stone { get; set; }
     public int x_attack { get; set; }
 
-    public ExCharaReinforce(int Valie, int X_Attack)
+    public ExCharaReinforce(int Stone, int X_Attack)
     {
-        this.stone = Valie;
+        this.stone = Stone;
         this.x_attack = X_Attack;
     }
 

@@ -28,9 +28,9 @@ public class ProductRelease
     public string img_name { get; set; }
     public int farmType { get; set; } // farmの種類
 
-    public ProductRelease(int _leve, string _name, BigInt _value, int _value_stone, int _interval, int _reward, Vector2 _pos, string _img_name, int _farm_type)
+    public ProductRelease(int _level, string _name, BigInt _value, int _value_stone, int _interval, int _reward, Vector2 _pos, string _img_name, int _farm_type)
     {
-        this.level = _leve;
+        this.level = _level;
         this.product_name = _name;
         this.value = new BigInt(_value);
         this.value_stone = _value_stone;

@@ -98,8 +98,8 @@ public class RaidManager : MonoBehaviour {
 		foreach(RaidList e in l){
 			System.DateTime tmp = System.DateTime.Now;
 			if(tmp.Subtract(e.start).TotalSeconds < 0){
-				string dataFormat = CsvManager.ReadMessage()[23];
-				rrm.term.text = e.start.Subtract(new System.TimeSpan(7,0,0,0)).ToString(dataFormat) + "\n〜" + e.start.Subtract(new System.TimeSpan(0,0,1)).ToString(dataFormat);
+				string dateFormat = CsvManager.ReadMessage()[23];
+				rrm.term.text = e.start.Subtract(new System.TimeSpan(7,0,0,0)).ToString(dateFormat) + "\n〜" + e.start.Subtract(new System.TimeSpan(0,0,1)).ToString(dateFormat);
 				Debug.Log("終了日時:" + e.start);
 				break;
 			}
@@ -230,10 +230,10 @@ public class RaidManager : MonoBehaviour {
 						res.Visible();
 						res.GetComponent<RectTransform>().anchoredPosition = new Vector2(-50,-30);
 
-						string dataFormat = CsvManager.ReadMessage()[23];
+						string dateFormat = CsvManager.ReadMessage()[23];
 						res.term.text =
-							now_list.start.Subtract(new System.TimeSpan(7,0,0,0)).ToString(dataFormat) +
-								" 〜 " + now_list.start.Subtract(new System.TimeSpan(0,0,0,1)).ToString(dataFormat);
+							now_list.start.Subtract(new System.TimeSpan(7,0,0,0)).ToString(dateFormat) +
+								" 〜 " + now_list.start.Subtract(new System.TimeSpan(0,0,0,1)).ToString(dateFormat);
 						res.rank.text = old_rank + "位";
 						res.count.text = SingletonMonoBehaviour<GameManager>.Instance.p_state.RaidOldCount + "体";
 						int t_medal = 0, t_point = 0;
@@ -380,9 +380,9 @@ public class RaidManager : MonoBehaviour {
 
 		}
 		
-		ExCharaState[] names = SingletonMonoBehaviour<CharaStateManager>.Instance.ex_chara;
+		ExCharaState[] ex_chara = SingletonMonoBehaviour<CharaStateManager>.Instance.ex_chara;
 		for(int i = 0; i < 7; i++){
-			value += names[i].x_attack;
+			value += ex_chara[i].x_attack;
 		}
 			
 		att.Mul (value);
