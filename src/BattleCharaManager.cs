@@ -23,7 +23,7 @@ public class BattleCharaManager : BaseBattleCharaManager
         cTr.SetParent(parent);
         cTr.localPosition = arranges[pos_id];
         //正12角形で敵が一番大きくなるように
-        cTr.localScale = Vector3.one * 1.0f;
+        cTr.localScale = Vector3.one * Constants.CHARA_SCALE;
 
         return clone;
     }

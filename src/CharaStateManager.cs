@@ -14,7 +14,6 @@ public class CharaStateManager : SingletonMonoBehaviour<CharaStateManager>
         base.Awake();
         DontDestroyOnLoad(this.gameObject);
 
-        // The loops below hard-code 20 and 7, so these constants must stay at those values.
         chara = new CharaState[Constants.CHARA_COUNT];
         ex_chara = new ExCharaState[Constants.EXCHARA_COUNT];
 
@@ -28,7 +27,7 @@ public class CharaStateManager : SingletonMonoBehaviour<CharaStateManager>
 
     public void ResetCharaState()
     {
-        for (int i = 0; i < 20; i++)
+        for (int i = 0; i < Constants.CHARA_COUNT; i++)
         {
             string file = "chara" + (i + 1).ToString("D2");
             CharaState c = new CharaState();
@@ -58,7 +57,7 @@ public class CharaStateManager : SingletonMonoBehaviour<CharaStateManager>
         // Saved only after all 20 entries are filled.
         StateFileManager.Instance.SaveCharaState();
 
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < Constants.EXCHARA_COUNT; i++)
         {
             this.ex_chara[i] = new ExCharaState(0, 0);
         }
@@ -76,7 +75,7 @@ public class CharaStateManager : SingletonMonoBehaviour<CharaStateManager>
     {
         BigInt sum = this.CulNormalAttack();
         int magni = 1;
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < Constants.EXCHARA_COUNT; i++)
         {
             magni += ex_chara[i].x_attack;
         }
@@ -91,7 +90,7 @@ public class CharaStateManager : SingletonMonoBehaviour<CharaStateManager>
     {
         BigInt sum = new BigInt();
 
-        for (int i = 0; i < 20; ++i)
+        for (int i = 0; i < Constants.CHARA_COUNT; ++i)
         {
             sum.Add(chara[i].calculated);
         }

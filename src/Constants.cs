@@ -2,8 +2,7 @@ using System.Collections.ObjectModel;
 
 /// <summary>
 /// const values are compiled into every caller, so changing one needs a full rebuild. CHARA_COUNT
-/// and EXCHARA_COUNT must match the 20 and 7 loops in CharaStateManager and the arrays loaded with
-/// them.
+/// and EXCHARA_COUNT must match the character tables and the saved arrays loaded with them.
 /// </summary>
 [System.Serializable]
 internal static class Constants

@@ -44,7 +44,7 @@ public class GachaManager : MonoBehaviour {
 		gacha = CsvManager.ReadGachaLevel();
 		chara = CsvManager.ReadGachaChara();
 
-		brd = new RaidEvlBoard[20];
+		brd = new RaidEvlBoard[Constants.CHARA_COUNT];
 
 		one_count.text = "1回";
 		one_point.text = "100";
@@ -71,7 +71,7 @@ public class GachaManager : MonoBehaviour {
 		string tmp = CsvManager.ReadMessage()[16];
 
 		CharaState[] c = SingletonMonoBehaviour<CharaStateManager>.Instance.chara;
-		for (int i = 0; i < 20; i++) {
+		for (int i = 0; i < Constants.CHARA_COUNT; i++) {
 			brd[i] = GlobalSpace.CreateObject(board, contents).GetComponent<RaidEvlBoard>();
 			brd[i].chara[0].sprite = atlasSprite.GetSprite("chara" + (i+1).ToString());
 			brd[i].chara[1].sprite = atlasSprite.GetSprite("chara" + (i+101).ToString());

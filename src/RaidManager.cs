@@ -381,7 +381,7 @@ public class RaidManager : MonoBehaviour {
 		}
 		
 		ExCharaState[] ex_chara = SingletonMonoBehaviour<CharaStateManager>.Instance.ex_chara;
-		for(int i = 0; i < 7; i++){
+		for(int i = 0; i < Constants.EXCHARA_COUNT; i++){
 			value += ex_chara[i].x_attack;
 		}
 			
