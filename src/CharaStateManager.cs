@@ -47,7 +47,7 @@ public class CharaStateManager : SingletonMonoBehaviour<CharaStateManager>
             {
                 c.limit = 0;
                 c.level = 1;
-                c.price = data[0].release_price; ;
+                c.price = data[0].release_price;
                 c.power = new BigInt();
                 c.SetCalculated(new BigInt());
             }
@@ -105,7 +105,7 @@ public class CharaStateManager : SingletonMonoBehaviour<CharaStateManager>
         BigInt list_bonus_rate = new BigInt(1, 6);      //ガチャボーナスの境界値
         if (list_bonus_rate.IsGreaterEqual(GameManager.Instance.p_state.gacha_bonus))     //境界値以下なら、
         {
-            float fl = (float)GameManager.Instance.p_state.gacha_bonus.GetInt();
+            float fl = GameManager.Instance.p_state.gacha_bonus.GetInt();
             fl *= 0.01f;        //ガチャボーナスを１００分率にして足す
             foreach (CharaState c in chara)         //キャラの最終攻撃力に追加（パーセンテージなのでそのままかけてもよいが) 一応ガチャに関する部分は分けておく。
             {

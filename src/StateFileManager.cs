@@ -54,12 +54,7 @@ public class StateFileManager : SingletonMonoBehaviour<StateFileManager>
 	}
 
 	public string LoadAppVersion(){
-		string app_version = Load<string>("version");
-		if (app_version != null) {
-			return app_version;
-		} else {
-			return null;
-		}
+		return Load<string>("version");
 	}
 
 	/*---リストア判定---*/
@@ -69,8 +64,7 @@ public class StateFileManager : SingletonMonoBehaviour<StateFileManager>
 	}
 
 	public bool LoadRestoreState(){
-		bool isRestored = Load<bool> ("restore_test");
-		return isRestored;
+		return Load<bool> ("restore_test");
 	}
 	/*----------*/
 
@@ -82,8 +76,7 @@ public class StateFileManager : SingletonMonoBehaviour<StateFileManager>
 	
 	public DateTime LoadEndTime(){
 		// On first launch this returns DateTime.MinValue rather than a real end time.
-		DateTime end_time = Load<DateTime> ("end_time");
-		return end_time;
+		return Load<DateTime> ("end_time");
 	}
 	/*-------*/
 
@@ -94,8 +87,7 @@ public class StateFileManager : SingletonMonoBehaviour<StateFileManager>
 	}
 
 	public TutorialState LoadTutorial(){
-		TutorialState state = Load<TutorialState> ("tutorial");
-		return state;
+		return Load<TutorialState> ("tutorial");
 	}
 	/*-----------*/
 
@@ -108,12 +100,7 @@ public class StateFileManager : SingletonMonoBehaviour<StateFileManager>
 	}
 
 	public PlayerState LoadPlayerState(){
-		PlayerState player = Load<PlayerState> ("money");
-		if (player != null) {
-			return player;
-		} else {
-			return null;
-		}
+		return Load<PlayerState> ("money");
 	}
 	/*----------*/
 
@@ -125,13 +112,7 @@ public class StateFileManager : SingletonMonoBehaviour<StateFileManager>
 	}
 	
 	public CharaState[] LoadCharaState(){
-		CharaState[] chara_state = Load<CharaState[]> ("chara_state");
-		if (chara_state != null) {
-			return chara_state;
-		}
-		else {
-			return null;
-		}
+		return Load<CharaState[]> ("chara_state");
 	}
 
 	//特別キャラ状態を呼び出して上書き更新
@@ -141,13 +122,7 @@ public class StateFileManager : SingletonMonoBehaviour<StateFileManager>
 	}
 	
 	public ExCharaState[] LoadExCharaState(){
-		ExCharaState[] excharastate = Load<ExCharaState[]> ("ex_chara_state");
-		if (excharastate != null) {
-			return excharastate;
-		}
-		else {
-			return null;
-		}
+		return Load<ExCharaState[]> ("ex_chara_state");
 	}
 
 	/*---ボス状態管理---*/
@@ -157,12 +132,7 @@ public class StateFileManager : SingletonMonoBehaviour<StateFileManager>
 	}
 
 	public BossStateClass LoadBossState(){
-		BossStateClass boss_state = Load<BossStateClass> ("boss_state");
-		if (boss_state != null) {
-			return boss_state;
-		} else {
-			return null;
-		}
+		return Load<BossStateClass> ("boss_state");
 	}
 	/*---------*/
 
@@ -173,12 +143,7 @@ public class StateFileManager : SingletonMonoBehaviour<StateFileManager>
 	}
 
 	public RaidBossStateClass LoadRaidBossState(){
-		RaidBossStateClass raid_boss_state = Load<RaidBossStateClass> ("raid_boss_state");
-		if (raid_boss_state != null) {
-			return raid_boss_state;
-		} else {
-			return null;
-		}
+		return Load<RaidBossStateClass> ("raid_boss_state");
 	}
 	/*---------*/
 
@@ -189,12 +154,7 @@ public class StateFileManager : SingletonMonoBehaviour<StateFileManager>
 	}
 
 	public ProductState[] LoadProductState(){
-		ProductState[] product_state = Load<ProductState[]> ("product_state");
-		if (product_state != null) {
-			return product_state;
-		} else {
-			return null;
-		}
+		return Load<ProductState[]> ("product_state");
 	}
 	/*---------*/
 
@@ -205,12 +165,7 @@ public class StateFileManager : SingletonMonoBehaviour<StateFileManager>
 	}
 
 	public RaidItemState LoadRaidItemState(){
-		RaidItemState raid_item_state = Load<RaidItemState> ("raid_item_state");
-		if (raid_item_state != null) {
-			return raid_item_state;
-		} else {
-			return null;
-		}
+		return Load<RaidItemState> ("raid_item_state");
 	}
 	/*---------*/
 }

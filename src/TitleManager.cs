@@ -80,7 +80,7 @@ public class TitleManager : MonoBehaviour {
 
         // The award is capped at continue_minutes. Example: with 30 minutes and 5000 seconds away,
         // only 1800 seconds count.
-        offtime = (float)Math.Min(SingletonMonoBehaviour<GameManager>.Instance.p_state.continue_minutes * 60, offtime);
+        offtime = Math.Min(SingletonMonoBehaviour<GameManager>.Instance.p_state.continue_minutes * 60, offtime);
 
         // Earnings are attack times seconds. It works on a copy so that p_state.attack is not
         // scaled.
